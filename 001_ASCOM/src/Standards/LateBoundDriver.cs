@@ -24,11 +24,10 @@ namespace ASCOM.Standards
                 // below still names the requested driver.
                 this.m_strProgID = strProgID;
 
-                // If the ProgID is not registered this can return null, and CreateInstance then
-                // throws an ArgumentNullException, which the COMException handler below does not
-                // catch.
-                objType = Type.GetTypeFromProgID(strProgID);
-                objInstance = Activator.CreateInstance(objType);
+                // COM activation on Windows; elsewhere the class whose ProgId matches is created.
+                // A ProgID that nothing answers to raises an exception.
+                objInstance = Microsoft.VisualBasic.Interaction.CreateObject(strProgID, "");
+                objType = objInstance.GetType();
             }
             catch (COMException e)
             {

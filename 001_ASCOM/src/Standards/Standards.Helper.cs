@@ -845,23 +845,23 @@ namespace ASCOM.Standards
 		/// <summary>
 		/// Shutter open.
 		/// </summary>
-		Open = 0,
+		shutterOpen = 0,
 		/// <summary>
 		/// Shutter closed.
 		/// </summary>
-		Closed = 1,
+		shutterClosed = 1,
 		/// <summary>
 		/// Shutter opening.
 		/// </summary>
-		Opening = 2,
+		shutterOpening = 2,
 		/// <summary>
 		/// Shutter closing.
 		/// </summary>
-		Closing = 3,
+		shutterClosing = 3,
 		/// <summary>
 		/// Shutter in unknown state.
 		/// </summary>
-		Error = 4
+		shutterError = 4
 	}
 
 	/// <summary>

@@ -132,6 +132,15 @@ namespace GaldeVel
 		}
 		#endregion
 
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() 
+		{
+			Application.Run(new FormScopeTest());
+		}
+
 		private void trackAltitude_Scroll(object sender, System.EventArgs e)
 		{
 			pictureScopeAndDome.pictureAltAzScope.Altitude = trackAltitude.Value;

@@ -140,7 +140,7 @@ namespace EVTARIX.DDW.Test
 				listStatus.Items.Add(string.Format("Age: {0}", ddwStatus.nWeatherAge));
 				listStatus.Items.Add(string.Format("Wind direction: {0} Speed {1}  Peak speed {2}", ddwStatus.nWindDirection, ddwStatus.nWindSpeed, ddwStatus.nWindPeak));
 				listStatus.Items.Add(string.Format("Temperature: {0} Humidity: {1}", ddwStatus.nTemperature, ddwStatus.nHumidity));
-				listStatus.Items.Add(string.Format("Wetness: {0}  Snow: {1}", ddwStatus.nWetness, ddwStatus.nHumidity));
+				listStatus.Items.Add(string.Format("Wetness: {0}  Snow: {1}", ddwStatus.nWetness, ddwStatus.nSnow));
 				listStatus.EndUpdate();
 			}
 			catch (Exception e)
