@@ -23,7 +23,7 @@ namespace Tests
 		private readonly byte[] m_savedSettings;
 		public readonly string Port;
 
-		public Controller()
+		public Controller(bool bShutterMotor = true)
 		{
 			Directory.CreateDirectory(m_folder);
 			Port = Path.Combine(m_folder, "COM1:");
@@ -32,7 +32,7 @@ namespace Tests
 			WaitFor(() => File.Exists(Port), 10000);
 			Thread.Sleep(300);
 			m_savedSettings = File.Exists(SettingsFile) ? File.ReadAllBytes(SettingsFile) : null;
-			File.WriteAllText(SettingsFile, "<Settings><port>" + Port + "</port><baudRate>9600</baudRate><bShutterMotorInstalled>true</bShutterMotorInstalled></Settings>");
+			File.WriteAllText(SettingsFile, "<Settings><port>" + Port + "</port><baudRate>9600</baudRate><bShutterMotorInstalled>" + (bShutterMotor ? "true" : "false") + "</bShutterMotorInstalled></Settings>");
 		}
 
 		public void Dispose()
@@ -80,6 +80,26 @@ namespace Tests
 			MethodInfo method = form.GetType().GetMethod(strHandler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 			try { return method.Invoke(form, method.GetParameters().Length == 0 ? null : new object[] { form, EventArgs.Empty }); }
 			catch (TargetInvocationException e) { throw e.InnerException; }
+		}
+
+		/// <summary>
+		/// Answers the next modal dialog whose title starts so, once it is shown.
+		/// </summary>
+		public static void Answer(string strTitle, Action<Form> answer)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.Text.StartsWith(strTitle) && form.Visible)
+					{
+						timer.Dispose();
+						answer(form);
+						return;
+					}
+			};
+			timer.Start();
 		}
 
 		public static T Field<T>(object owner, string strField)
