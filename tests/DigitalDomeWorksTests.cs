@@ -60,6 +60,16 @@ namespace Tests
 				Assert.IsAssignableFrom<ApplicationException>(Record.Exception(() => dome.Open()));
 				Assert.False(dome.Connected);
 			}
+			string strPort = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			using (System.Diagnostics.Process silent = System.Diagnostics.Process.Start("socat", "pty,link=" + strPort + ",raw,echo=0 EXEC:\"sleep 30\""))
+			using (DigitalDomeWorks dome = new DigitalDomeWorks())
+			{
+				Controller.WaitFor(() => File.Exists(strPort));
+				dome.m_Settings.port = strPort;
+				Assert.Contains("does not answer", Assert.Throws<ApplicationException>(() => dome.Open()).Message);
+				Assert.False(dome.Online);
+				silent.Kill();
+			}
 		}
 
 		[Fact]
