@@ -40,6 +40,14 @@ namespace Tests
 				Assert.Equal("ddw.dome", chooser.DeviceID.ToLowerInvariant());
 				chooser.DeviceID = "ScopeSim.Telescope";
 				Assert.Equal("", chooser.DeviceID);
+				chooser.DeviceID = "DDW.Dome";
+				bool bShown = false;
+				using (new Controller())
+				{
+					Driver.Answer("Digital DomeWorks Preferences", dialog => { bShown = true; Driver.Field<Button>(dialog, "buttonCancel").PerformClick(); });
+					Driver.Handle(chooser, "buttonProperties_Click");
+				}
+				Assert.True(bShown);
 				chooser.DeviceClass = DriverClass.Telescope;
 				chooser.DeviceID = "ScopeSim.Telescope";
 				Assert.Equal("scopesim.telescope", chooser.DeviceID.ToLowerInvariant());
