@@ -31,8 +31,7 @@ namespace Tests
 		[Fact]
 		public void TheChooserListsTheDriversRegisteredForItsClass()
 		{
-			Driver.Register("Dome", "DDW.Dome", "EVTARIX Digital DomeWorks");
-			Driver.Register("Telescope", "ScopeSim.Telescope", "Telescope Simulator");
+			Driver.RegisterDomeAndTelescope();
 			using (Chooser chooser = new Chooser())
 			{
 				chooser.DeviceClass = DriverClass.Dome;

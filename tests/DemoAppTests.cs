@@ -16,8 +16,7 @@ namespace Tests
 		/// </summary>
 		private static FormMain MainWindow(string strClass, string strDeviceID)
 		{
-			Driver.Register("Dome", "DDW.Dome", "EVTARIX Digital DomeWorks");
-			Driver.Register("Telescope", "ScopeSim.Telescope", "Telescope Simulator");
+			Driver.RegisterDomeAndTelescope();
 			FormMain form = new FormMain();
 			form.Show();
 			Driver.Field<ComboBox>(form, "comboDeviceClass").SelectedItem = strClass;

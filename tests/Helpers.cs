@@ -64,7 +64,13 @@ namespace Tests
 		/// <summary>
 		/// Registers a driver with the ASCOM platform stand-in, as the installer does.
 		/// </summary>
-		public static void Register(string strDeviceType, string strProgID, string strDescription)
+		public static void RegisterDomeAndTelescope()
+		{
+			Register("Dome", "DDW.Dome", "EVTARIX Digital DomeWorks");
+			Register("Telescope", "ScopeSim.Telescope", "Telescope Simulator");
+		}
+
+		private static void Register(string strDeviceType, string strProgID, string strDescription)
 		{
 			LateBoundDriver profile = new LateBoundDriver("DriverHelper.Profile");
 			profile.SetProperty("DeviceType", strDeviceType);

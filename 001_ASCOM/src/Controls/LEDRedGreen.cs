@@ -64,7 +64,13 @@ namespace ASCOM.Controls
 		public int Slot
 		{
 			get { return m_nSlot; }
-			set { m_nSlot = value % cnSlots; Invalidate(); }
+			set
+			{
+				bool bWasLit = Lit;
+				m_nSlot = value % cnSlots;
+				if (Lit != bWasLit)
+					Invalidate();
+			}
 		}
 
 		/// <summary>
