@@ -86,6 +86,14 @@ namespace Tests
 				Assert.True(Driver.Field<LEDRedGreen>(form, "ledTracking").Enabled);
 				Assert.False(Driver.Field<LEDRedGreen>(form, "ledMoving").Enabled);
 				Assert.Equal(180.0, Driver.Field<GaldeVel.PictureAltAzScopeGraphic>(form, "pictureAltAzScopeGraphic").Azimuth);
+
+				Driver.Handle(form, "buttonInfo_Click");
+				using (FormDriverInfo info = Application.OpenForms.OfType<FormDriverInfo>().Last())
+				{
+					string[] capabilities = Driver.Field<ListBox>(info, "listCapabilities").Items.Cast<string>().ToArray();
+					Assert.Contains("CanSetTracking = True", capabilities);
+					Assert.Contains("CanSlew = False", capabilities);
+				}
 			}
 		}
 

@@ -136,6 +136,16 @@ namespace ScopeSim
 		public string Name { get { return "Telescope Simulator"; } }
 		public string Description { get { return "Telescope stand-in of the ASCOM platform"; } }
 		public string DriverInfo { get { return "ScopeSim.Telescope, held values"; } }
+		// What a held-value telescope can do: Tracking can be set, nothing moves it.
+		public bool CanSetTracking { get { return true; } }
+		public bool CanSlew { get { return false; } }
+		public bool CanSlewAsync { get { return false; } }
+		public bool CanSync { get { return false; } }
+		public bool CanPark { get { return false; } }
+		public bool CanUnpark { get { return false; } }
+		public bool CanSetPark { get { return false; } }
+		public bool CanFindHome { get { return false; } }
+		public bool CanPulseGuide { get { return false; } }
 
 		public Telescope()
 		{
