@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using ASCOM.Devices;
 using ASCOM.Standards;
 using Xunit;
@@ -47,9 +48,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheFinalizerOfAnUndisposedDriverDoesNotCallTheDriver()
+		{
+			// The profile has no Dispose, so calling it would throw on the finalizer thread.
+			Dome dome = new Dome("DriverHelper.Profile");
+			typeof(LegacyDriver).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dome, null);
+			GC.SuppressFinalize(dome);
+		}
+
+		[Fact]
 		public void UnknownProgIDsAndMissingMembersRaiseTheLibrarysExceptions()
 		{
 			Assert.Throws<DriverException>(() => new Telescope("Nobody.Telescope"));
+			Assert.Throws<DriverException>(() => new LateBoundDriver("Nobody.Telescope"));
 			LateBoundDriver driver = new LateBoundDriver("ScopeSim.Telescope");
 			DriverException e = Assert.Throws<DriverException>(() => driver.InvokeMethod("NonExistentMethod"));
 			Assert.Equal("NonExistentMethod", e.Operation);

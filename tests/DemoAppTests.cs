@@ -44,6 +44,10 @@ namespace Tests
 			using (FormDomeV1 form = Opened<FormDomeV1>(main))
 			{
 				Assert.Equal("Connect", Text(form, "buttonConnect"));
+				bool bRefused = false;
+				Driver.Answer("Rotate", dialog => { bRefused = true; dialog.Close(); });
+				Driver.Handle(form, "buttonRotate_Click");
+				Assert.True(bRefused);
 				Driver.Handle(form, "buttonConnect_Click");
 				Assert.Equal("Disconnect", Text(form, "buttonConnect"));
 				Driver.Field<NumericUpDown>(form, "numericAzimuth").Value = 90;

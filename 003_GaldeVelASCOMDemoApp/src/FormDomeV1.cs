@@ -586,7 +586,15 @@ namespace GaldeVel.ASCOMDemoApp
 			// The control limits the value to 0 to 359, stepping by 5, and it is converted to
 			// double for the driver call.
 			double dAzimuth = (double)numericAzimuth.Value;
-			theDome.SlewToAzimuth(dAzimuth);
+			try
+			{
+				theDome.SlewToAzimuth(dAzimuth);
+			}
+			catch (Exception ex)
+			{
+				// A refused slew (disconnected, slaved) is shown with the driver's own reason.
+				MessageBox.Show(this, ex.GetBaseException().Message, "Rotate", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void linkGaldeVel_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)

@@ -71,6 +71,8 @@ namespace GaldeVel.ASCOMDemoApp
 				{
 					components.Dispose();
 				}
+				if (theScope != null)
+					theScope.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -296,7 +296,8 @@ namespace EVTARIX.DDW
             }
             catch (Exception)
             {
-                ;
+                // The failure goes back to the caller, so unsaved settings are not taken as saved.
+                throw;
             }
         }
 

@@ -33,6 +33,11 @@ namespace ASCOM.Standards
             {
                 throw new DriverException(strProgID, e);
             }
+            catch (Exception e)
+            {
+                // A ProgID that is not registered fails with a plain exception, wrapped the same way.
+                throw new DriverException(strProgID, e);
+            }
         }
         public object GetProperty(string strMember)
         {

@@ -122,7 +122,8 @@ namespace ASCOM.Standards
                 // Create an LBD for the caller
                 try
                 {
-                    // This replaces any driver already held in LBD.
+                    // This replaces any driver already held in LBD, which is disposed first.
+                    Dispose(true);
                     LBD = new LateBoundDriver(strResult);
                 }
                 catch (System.Runtime.InteropServices.COMException cx)
@@ -146,7 +147,9 @@ namespace ASCOM.Standards
         }
         private void Dispose(Boolean disposing)
         {
-            if (LBD != null)
+            // The finalizer passes false, so the driver is only called on an explicit Dispose()
+            // and never from the finalizer thread.
+            if (disposing && LBD != null)
             {
                 try
                 {

@@ -35,10 +35,9 @@ namespace EVTARIX.DDW.Install
             myLog.Source = csDbg;
             EventLogTraceListener myListener = new EventLogTraceListener(myLog);
 
-            // Each call builds a new listener, so this check compares against a fresh instance and
-            // does not stop a second listener being added when Install and Uninstall run in one
-            // process.
-            if (!Trace.Listeners.Contains(myListener))
+            // Each call builds a new listener, so the check looks for one of the same name (the
+            // source), and Install and Uninstall in one process add only one.
+            if (Trace.Listeners[myListener.Name] == null)
             {
                 Trace.Listeners.Add(myListener);
             }
@@ -156,7 +155,7 @@ namespace EVTARIX.DDW.Install
                 // Rethrowing with "throw e" resets the exception's stack trace to this line.
                 throw e;
             }
-            myLog.WriteEntry("Custom uninstall actions completed successfully", EventLogEntryType.Information, 2006);
+            myLog.WriteEntry("Custom uninstall actions completed successfully", EventLogEntryType.Information, 2003);
 		}
 	}
 }

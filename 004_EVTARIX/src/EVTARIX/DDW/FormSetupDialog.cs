@@ -374,9 +374,10 @@ namespace EVTARIX.DDW
 
 		private void PopulateSettingsFromControls()
 		{
-			// The combo text is taken as it is, so a typed name or a placeholder entry such as
-			// "(no ports)" is stored too.
-			m_EditedSettings.port = comboPort.Text;
+			// The combo text is taken as it is, so a typed name is stored too; a placeholder entry
+			// such as "(no ports)" keeps the earlier port.
+			if (comboPort.Text != "(no ports)" && comboPort.Text != "(error)")
+				m_EditedSettings.port = comboPort.Text;
 			if (radioCommLegacy.Checked)
 			{
 				m_EditedSettings.eDeviceNamingConvention = GaldeVel.PortEnumerator.DeviceNamingConvention.Legacy;

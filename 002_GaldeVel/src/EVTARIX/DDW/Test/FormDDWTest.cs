@@ -99,13 +99,14 @@ namespace EVTARIX.DDW.Test
 		protected override void Dispose(bool disposing)
 		{
 			// The status window is closed only when disposing from managed code, together with the
-			// designer components.
-			if (disposing && components != null)
+			// designer components when there are any.
+			if (disposing)
 			{
 				// Release any memory we are holding
 				DisposeStatusForm();
 				// Clean up who knows what other references are still floating around that Windows Forms doesn't know about
-				components.Dispose();
+				if (components != null)
+					components.Dispose();
 			}
 
 			base.Dispose(disposing);
