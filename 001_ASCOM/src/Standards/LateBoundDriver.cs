@@ -29,13 +29,9 @@ namespace ASCOM.Standards
                 objInstance = Microsoft.VisualBasic.Interaction.CreateObject(strProgID, "");
                 objType = objInstance.GetType();
             }
-            catch (COMException e)
-            {
-                throw new DriverException(strProgID, e);
-            }
             catch (Exception e)
             {
-                // A ProgID that is not registered fails with a plain exception, wrapped the same way.
+                // A COM failure, or the plain exception of a ProgID that is not registered.
                 throw new DriverException(strProgID, e);
             }
         }

@@ -13,6 +13,8 @@ namespace EVTARIX.DDW
 		#region Development time debug support
 		private const string csDbg = "DDW Setup Dialog";
 		private const string csFirmwareTemplate = "DDW Firmware version: {0}";
+		private const string csNoPorts = "(no ports)";
+		private const string csPortError = "(error)";
 		#endregion Development time debug support
 
 		private System.Windows.Forms.ComboBox comboPort;
@@ -273,7 +275,7 @@ namespace EVTARIX.DDW
 				{
 					// The placeholder keeps the count above zero, so index 0 below is always
 					// valid.
-					comboPort.Items.Add("(no ports)");
+					comboPort.Items.Add(csNoPorts);
 				}
 
 				// Highlight the earlier setting
@@ -291,7 +293,7 @@ namespace EVTARIX.DDW
 			{
 				// The catch swallows the failure, so EndUpdate and the cursor reset below still
 				// run.
-				comboPort.Items.Add("(error)");
+				comboPort.Items.Add(csPortError);
 			}
 
 			// Enable the list update
@@ -376,7 +378,7 @@ namespace EVTARIX.DDW
 		{
 			// The combo text is taken as it is, so a typed name is stored too; a placeholder entry
 			// such as "(no ports)" keeps the earlier port.
-			if (comboPort.Text != "(no ports)" && comboPort.Text != "(error)")
+			if (comboPort.Text != csNoPorts && comboPort.Text != csPortError)
 				m_EditedSettings.port = comboPort.Text;
 			if (radioCommLegacy.Checked)
 			{
