@@ -1,5 +1,5 @@
 // Stand-in for the Digital DomeWorks dome controller (a device): reads commands on stdin and answers
-// on stdout to the commands that DigitalDomeWorks sends, as 004_EVTARIX/src/EVTARIX/DDW/DigitalDomeWorks.cs
+// on stdout to the commands that DigitalDomeWorks sends, as EVTARIX/src/EVTARIX/DDW/DigitalDomeWorks.cs
 // describes them. Run it on a pseudo-terminal named like the port:
 //   socat pty,link=COM1:,raw,echo=0 EXEC:"mono bin/DDWSim.exe"
 // Held state and a timer: the dome moves one tick, and the shutter one step, each 30 ms.
