@@ -3,11 +3,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
-using ExceptionsNewest = ASCOM.Standards.NotImplementedException;
-using ExceptionsNewest2 = ASCOM.Standards.SlavedException;
-using ExceptionsNewest3 = ASCOM.Standards.NotConnectedException;
-using ExceptionsNewest4 = ASCOM.Standards.DriverException;
-using ExceptionsNewest5 = ASCOM.Standards.ParkedException;
+using NotImplementedException = ASCOM.Standards.NotImplementedException;
+using SlavedException = ASCOM.Standards.SlavedException;
+using NotConnectedException = ASCOM.Standards.NotConnectedException;
+using DriverException = ASCOM.Standards.DriverException;
+using ParkedException = ASCOM.Standards.ParkedException;
 
 namespace EVTARIX.DDW
 {
@@ -91,13 +91,13 @@ namespace EVTARIX.DDW
         public double Altitude
         {
             // NOTE: Altitude is only used by telescope and is an "Optional" property.
-            get { throw new ExceptionsNewest("Altitude"); }
+            get { throw new NotImplementedException("Altitude"); }
         }
 
         public void SlewToAltitude(double Altitude)
         {
             // NOTE: Altitude is only used by a telescope and is an optional method.
-            throw new ExceptionsNewest("SlewToAltitude");
+            throw new NotImplementedException("SlewToAltitude");
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace EVTARIX.DDW
         {
             // NOTE: Must define this member; apparently the DomeDriver and
             // Telescope applications use it in ASCOM v2.0.
-            throw new ExceptionsNewest("SyncToAzimuth");
+            throw new NotImplementedException("SyncToAzimuth");
         }
 
         public string CommandString(string Command)
@@ -132,14 +132,14 @@ namespace EVTARIX.DDW
             // NOTE: This required method must be defined. The Dome
             // and Telescope applications both use it. (Binary methods are used only
             // by the Focuser and Telescope drivers.)
-            throw new ExceptionsNewest("CommandString");
+            throw new NotImplementedException("CommandString");
         }
         public bool CommandBool(string Command)
         {
             // NOTE: This required method must be defined. The Dome
             // and Telescope applications both use it. (String methods are used only
             // by the Focuser and Telescope drivers.)
-            throw new ExceptionsNewest("CommandBool");
+            throw new NotImplementedException("CommandBool");
         }
 
         public bool CanSetShutter
@@ -154,8 +154,7 @@ namespace EVTARIX.DDW
                 // NOTE: the CanSetShutter should return 'false' if the shutter
                 // is not installed. The shutter motor is installed or not,
                 // never moving or open.
-                bool bMotorInstalled = m_ddw.ShutterMotorInstalled;
-                return bMotorInstalled;
+                return m_ddw.ShutterMotorInstalled;
             }
         }
 
@@ -166,10 +165,9 @@ namespace EVTARIX.DDW
                 // The ASCOM driver is required to throw a NotConnectedException if
                 // the dome is not online when Azimuth status is requested.
                 if (!Connected)
-                    throw new ExceptionsNewest3(); // NotConnectedException
+                    throw new NotConnectedException();
 
-                double dAzimuth = m_ddw.AzimuthDegrees;
-                return dAzimuth;
+                return m_ddw.AzimuthDegrees;
             }
         }
 
@@ -191,10 +189,10 @@ namespace EVTARIX.DDW
             // Connection is checked first, so a disconnected dome reports NotConnected rather than
             // a Slaved or range error.
             if (!Connected)
-                throw new ExceptionsNewest3();
+                throw new NotConnectedException();
 
             if( Slaved )
-                throw new ExceptionsNewest2(); // SlavedException
+                throw new SlavedException();
             // The range is 0 inclusive to 360 exclusive, so 360.0 is rejected and must be given as
             // 0.0.
             if( Azimuth < 0 || Azimuth >= 360.0 )
@@ -218,13 +216,12 @@ namespace EVTARIX.DDW
         {
             get
             {
-                string sFirmware = m_ddw.FirmwareVersion.ToString();
                 string sDesc = "Digital DomeWorks from Example Instruments\n" +
                         "Firmware version {0}\n" +
                         "Program by Northwind Labs\n" +
                         "http://northwind-labs.example";
                 // The firmware string fills the {0} placeholder in the second line.
-                return String.Format(sDesc, sFirmware);
+                return String.Format(sDesc, m_ddw.FirmwareVersion);
             }
         }
 
@@ -249,7 +246,7 @@ namespace EVTARIX.DDW
                     {
                         m_ddw.Open();
                         if (!m_ddw.Online)
-                            throw new ExceptionsNewest4(csProgID, "Connect");
+                            throw new DriverException(csProgID, "Connect");
                     }
                 }
                 else
@@ -273,7 +270,7 @@ namespace EVTARIX.DDW
         public void SetPark()
         {
             // NOTE: This required method must be defined for ASCOM V2.0
-            throw new ExceptionsNewest("SetPark");
+            throw new NotImplementedException("SetPark");
         }
 
         public bool CanSetAzimuth
@@ -315,9 +312,9 @@ namespace EVTARIX.DDW
         {
             Trace.WriteLine("Park", csProgID);
             if (!Connected)
-                throw new ExceptionsNewest3();
+                throw new NotConnectedException();
             if (Slaved)
-                throw new ExceptionsNewest2(); // SlavedException
+                throw new SlavedException();
             // If the dome is already parked, Park does nothing, so a repeated call neither closes
             // the shutter again nor adds another subscription.
             if (!AtPark)
@@ -339,7 +336,7 @@ namespace EVTARIX.DDW
             // used by the HalfSphere driver ("OLD_HALFSPHERE").
             Trace.WriteLine(
                 string.Format("CommandBlind({0})", Command), csProgID);
-            throw new ExceptionsNewest("CommandBlind");
+            throw new NotImplementedException("CommandBlind");
         }
 
         public ASCOM.Standards.ShutterState ShutterStatus
@@ -416,11 +413,11 @@ namespace EVTARIX.DDW
             Trace.WriteLine("CloseShutter", csProgID);
             // The checks run in this order: connection, then park state, then shutter motor.
             if (!Connected)
-                throw new ExceptionsNewest3();
+                throw new NotConnectedException();
             if (AtPark)
-                throw new ExceptionsNewest5();
+                throw new ParkedException();
             if (!CanSetShutter)
-                throw new ExceptionsNewest("CloseShutter");
+                throw new NotImplementedException("CloseShutter");
 
             m_ddw.CloseShutter();
         }
@@ -482,9 +479,8 @@ namespace EVTARIX.DDW
         {
             get
             {
-                string sType = "Example Instruments Digital DomeWorks ASCOM Interface\n" +
+                return "Example Instruments Digital DomeWorks ASCOM Interface\n" +
                     "Program design by Northwind Labs <http://northwind-labs.example>";
-                return sType;
             }
         }
 
@@ -500,11 +496,11 @@ namespace EVTARIX.DDW
             // The checks run in this order: connection, then park, then slaving. A parked dome
             // must first be moved with SlewToAzimuth before it can be homed.
             if (!Connected)
-                throw new ExceptionsNewest3();
+                throw new NotConnectedException();
             if (AtPark)
-                throw new ExceptionsNewest5();
+                throw new ParkedException();
             if (Slaved)
-                throw new ExceptionsNewest2(); // SlavedException
+                throw new SlavedException();
 
             m_ddw.RotateToHome();
         }

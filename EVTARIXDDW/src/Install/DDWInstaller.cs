@@ -66,19 +66,19 @@ namespace EVTARIX.DDW.Install
             myLog.WriteEntry("Begining registration with ASCOM platform", EventLogEntryType.Information, 2001);
             // The profile object is reached only through late binding on its ProgID, so this
             // assembly needs no compile-time reference to it.
-            LateBoundDriver diver	= new LateBoundDriver("DriverHelper.Profile");
+            LateBoundDriver profile	= new LateBoundDriver("DriverHelper.Profile");
             // DeviceType must be set before Register, because it selects which device family the
             // ProgID is filed under.
-            diver.SetProperty("DeviceType", "Dome");
+            profile.SetProperty("DeviceType", "Dome");
             // Register takes the ProgID and the description the Chooser shows, in that order.
             object[] parms			= new string[] {cstrProgID, cstrDescription};
-            diver.InvokeMethod("Register", ref parms);
+            profile.InvokeMethod("Register", ref parms);
             myLog.WriteEntry("ASCOM device profile registered", EventLogEntryType.Information, 2001);
             // Validate
             myLog.WriteEntry("Checking status of registration in ASCOM profile", EventLogEntryType.Information, 2001);
             parms					= new string[1];
 			parms[0]				= cstrProgID;
-            Object retVar			= diver.InvokeMethod( "IsRegistered", ref parms) ;
+            Object retVar			= profile.InvokeMethod( "IsRegistered", ref parms) ;
             // A non-bool result means the check itself did not work, which is logged with its own
             // event id, 2004, apart from a plain "not registered" result (2005).
             if (retVar.GetType()	!= typeof( bool ))
@@ -119,14 +119,14 @@ namespace EVTARIX.DDW.Install
                 // does stop the uninstall.
                 try
                 {
-                    LateBoundDriver diver = new LateBoundDriver("DriverHelper.Profile");
+                    LateBoundDriver profile = new LateBoundDriver("DriverHelper.Profile");
 			object[] parms		= new string[1];
-                    diver.SetProperty("DeviceType", "Dome");
+                    profile.SetProperty("DeviceType", "Dome");
 			parms[0]			= cstrProgID;
-                    diver.InvokeMethod("Unregister", ref parms);
+                    profile.InvokeMethod("Unregister", ref parms);
                     myLog.WriteEntry("Unregister operation completed", EventLogEntryType.Information, 2001);
                     // Reuses parms, which still holds only the ProgID, for the check.
-                    Object retVar = diver.InvokeMethod("IsRegistered", ref parms);
+                    Object retVar = profile.InvokeMethod("IsRegistered", ref parms);
                     if (retVar.GetType() != typeof(bool))
                     {
                         myLog.WriteEntry("Unexpected error attempting to verify ASCOM profile status", EventLogEntryType.Error, 2004);
