@@ -254,8 +254,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get UTCDate", Category);
-                DateTime ores = (DateTime)LBD.GetProperty("UTCDate");
-                return ores;
+                return (DateTime)LBD.GetProperty("UTCDate");
             }
             set
             {
@@ -273,8 +272,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Tracking", Category);
-                bool ores = (bool)LBD.GetProperty("Tracking");
-                return ores;
+                return (bool)LBD.GetProperty("Tracking");
             }
             set
             {
@@ -292,8 +290,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get TargetRightAscension", Category);
-                double ores = (double)LBD.GetProperty("TargetRightAscension");
-                return ores;
+                return (double)LBD.GetProperty("TargetRightAscension");
             }
             set
             {
@@ -311,8 +308,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get TargetDeclination", Category);
-                double ores = (double)LBD.GetProperty("TargetDeclination");
-                return ores;
+                return (double)LBD.GetProperty("TargetDeclination");
             }
             set
             {
@@ -330,8 +326,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get SlewSettleTime", Category);
-                Int32 ores = (Int32)LBD.GetProperty("SlewSettleTime");
-                return ores;
+                return (Int32)LBD.GetProperty("SlewSettleTime");
             }
             set
             {
@@ -348,8 +343,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Slewing", Category);
-                bool ores = (bool)LBD.GetProperty(csSlewing);
-                return ores;
+                return (bool)LBD.GetProperty(csSlewing);
             }
         }
 
@@ -362,8 +356,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get SiteLongitude", Category);
-                double ores = (double)LBD.GetProperty("SiteLongitude");
-                return ores;
+                return (double)LBD.GetProperty("SiteLongitude");
             }
             set
             {
@@ -381,8 +374,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get SiteLatitude", Category);
-                double ores = (double)LBD.GetProperty("SiteLatitude");
-                return ores;
+                return (double)LBD.GetProperty("SiteLatitude");
             }
             set
             {
@@ -400,8 +392,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get SiteElevation", Category);
-                double ores = (double)LBD.GetProperty("SiteElevation");
-                return ores;
+                return (double)LBD.GetProperty("SiteElevation");
             }
             set
             {
@@ -419,8 +410,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get SiderealTime", Category);
-                double ores = (double)LBD.GetProperty("SiderealTime");
-                return ores;
+                return (double)LBD.GetProperty("SiderealTime");
             }
             set
             {
@@ -438,8 +428,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get RightAscensionRate", Category);
-                double ores = (double)LBD.GetProperty("RightAscensionRate");
-                return ores;
+                return (double)LBD.GetProperty("RightAscensionRate");
             }
             set
             {
@@ -457,8 +446,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get RightAscension", Category);
-                double ores = (double)LBD.GetProperty("RightAscension");
-                return ores;
+                return (double)LBD.GetProperty("RightAscension");
             }
         }
 
@@ -471,8 +459,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Name", Category);
-                string ores = (string)LBD.GetProperty("Name");
-                return ores;
+                return (string)LBD.GetProperty("Name");
             }
         }
 
@@ -485,8 +472,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get FocalLength", Category);
-                double ores = (double)LBD.GetProperty("FocalLength");
-                return ores;
+                return (double)LBD.GetProperty("FocalLength");
             }
         }
 
@@ -499,8 +485,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Description", Category);
-                string ores = (string)LBD.GetProperty("Description");
-                return ores;
+                return (string)LBD.GetProperty("Description");
             }
         }
 
@@ -513,8 +498,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get DriverInfo", Category);
-                string ores = (string)LBD.GetProperty("DriverInfo");
-                return ores;
+                return (string)LBD.GetProperty("DriverInfo");
             }
         }
 
@@ -527,8 +511,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get DeclinationRate", Category);
-                double ores = (double)LBD.GetProperty("DeclinationRate");
-                return ores;
+                return (double)LBD.GetProperty("DeclinationRate");
             }
             set
             {
@@ -546,8 +529,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Declination", Category);
-                double ores = (double)LBD.GetProperty("Declination");
-                return ores;
+                return (double)LBD.GetProperty("Declination");
             }
         }
         /// <summary>
@@ -574,8 +556,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Connected", Category);
-                bool ores = (bool)LBD.GetProperty(csConnected);
-                return ores;
+                return (bool)LBD.GetProperty(csConnected);
             }
             set
             {
@@ -592,8 +573,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanUnpark", Category);
-                bool ores = (bool)LBD.GetProperty("CanUnpark");
-                return ores;
+                return (bool)LBD.GetProperty("CanUnpark");
             }
         }
 
@@ -605,8 +585,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanSync", Category);
-                bool ores = (bool)LBD.GetProperty("CanSync");
-                return ores;
+                return (bool)LBD.GetProperty("CanSync");
             }
         }
 
@@ -618,8 +597,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanSlewAsync", Category);
-                bool ores = (bool)LBD.GetProperty("CanSlewAsync");
-                return ores;
+                return (bool)LBD.GetProperty("CanSlewAsync");
             }
         }
 
@@ -631,8 +609,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanSlew", Category);
-                bool ores = (bool)LBD.GetProperty("CanSlew");
-                return ores;
+                return (bool)LBD.GetProperty("CanSlew");
             }
         }
 
@@ -644,8 +621,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanSetTracking", Category);
-                bool ores = (bool)LBD.GetProperty("CanSetTracking");
-                return ores;
+                return (bool)LBD.GetProperty("CanSetTracking");
             }
         }
 
@@ -657,8 +633,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanSetPark", Category);
-                bool ores = (bool)LBD.GetProperty("CanSetPark");
-                return ores;
+                return (bool)LBD.GetProperty("CanSetPark");
             }
         }
 
@@ -670,8 +645,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanPulseGuide", Category);
-                bool ores = (bool)LBD.GetProperty("CanPulseGuide");
-                return ores;
+                return (bool)LBD.GetProperty("CanPulseGuide");
             }
         }
 
@@ -683,8 +657,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanPark", Category);
-                bool ores = (bool)LBD.GetProperty("CanPark");
-                return ores;
+                return (bool)LBD.GetProperty("CanPark");
             }
         }
 
@@ -696,8 +669,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get CanFindHome", Category);
-                bool ores = (bool)LBD.GetProperty("CanFindHome");
-                return ores;
+                return (bool)LBD.GetProperty("CanFindHome");
             }
         }
 
@@ -709,8 +681,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Azimuth", Category);
-                double ores = (double)LBD.GetProperty("Azimuth");
-                return ores;
+                return (double)LBD.GetProperty("Azimuth");
             }
         }
 
@@ -722,8 +693,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get ApertureDiameter", Category);
-                double ores = (double)LBD.GetProperty("ApertureDiameter");
-                return ores;
+                return (double)LBD.GetProperty("ApertureDiameter");
             }
         }
 
@@ -735,8 +705,7 @@ namespace ASCOM.Devices
             get
             {
                 Trace.WriteLine("get Altitude", Category);
-                double ores = (double)LBD.GetProperty("Altitude");
-                return ores;
+                return (double)LBD.GetProperty("Altitude");
             }
         }
 

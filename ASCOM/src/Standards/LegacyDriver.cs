@@ -97,9 +97,8 @@ namespace ASCOM.Standards
             try
             {
                 // Late bound ASCOM chooser, which should be de facto standard for test systems
-                string cDType = this.Class.ToString();
                 LateBoundDriver Chooser = new LateBoundDriver("DriverHelper.Chooser");
-                Chooser.SetProperty("DeviceType", cDType);
+                Chooser.SetProperty("DeviceType", this.Class.ToString());
                 object[] oParams = new object[1];
                 oParams[0] = strHint;
                 object oResult = Chooser.objType.InvokeMember("Choose", BindingFlags.InvokeMethod, null, Chooser.objInstance, oParams);
