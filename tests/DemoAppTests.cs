@@ -62,7 +62,7 @@ namespace Tests
 				Assert.False(Driver.Field<LEDRedGreen>(form, "ledAtHome").Enabled);
 				Assert.False(Driver.Field<LEDRedGreen>(form, "ledAtPark").Enabled);
 
-				Driver.Handle(form, "button1_Click");
+				Driver.Handle(form, "buttonInfo_Click");
 				using (FormDriverInfo info = Application.OpenForms.OfType<FormDriverInfo>().Last())
 				{
 					Assert.Contains("ddw.dome", info.Text.ToLowerInvariant());

@@ -131,7 +131,7 @@ namespace GaldeVel.ASCOMDemoApp
 			this.buttonInfo.Name = "buttonInfo";
 			this.buttonInfo.TabIndex = 0;
 			this.buttonInfo.Text = "Driver Info...";
-			this.buttonInfo.Click += new System.EventHandler(this.button1_Click);
+			this.buttonInfo.Click += new System.EventHandler(this.buttonInfo_Click);
 			// 
 			// buttonRotate
 			// 
@@ -182,7 +182,7 @@ namespace GaldeVel.ASCOMDemoApp
 			// 
 			// ledAtPark
 			// 
-			this.ledAtPark.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF);
+			this.ledAtPark.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledAtPark.Green = true;
 			this.ledAtPark.LabelText = "Parked";
 			this.ledAtPark.Location = new System.Drawing.Point(144, 24);
@@ -193,7 +193,7 @@ namespace GaldeVel.ASCOMDemoApp
 			// 
 			// ledAtHome
 			// 
-			this.ledAtHome.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF);
+			this.ledAtHome.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledAtHome.Green = true;
 			this.ledAtHome.LabelText = "At Home";
 			this.ledAtHome.Location = new System.Drawing.Point(144, 8);
@@ -204,7 +204,7 @@ namespace GaldeVel.ASCOMDemoApp
 			// 
 			// ledShutter
 			// 
-			this.ledShutter.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF);
+			this.ledShutter.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledShutter.Green = false;
 			this.ledShutter.LabelText = "Shutter Status";
 			this.ledShutter.Location = new System.Drawing.Point(8, 40);
@@ -226,7 +226,7 @@ namespace GaldeVel.ASCOMDemoApp
 			// 
 			// ledConnected
 			// 
-			this.ledConnected.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF);
+			this.ledConnected.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledConnected.Green = true;
 			this.ledConnected.LabelText = "Connected";
 			this.ledConnected.Location = new System.Drawing.Point(8, 8);
@@ -419,7 +419,7 @@ namespace GaldeVel.ASCOMDemoApp
 					case ASCOM.Standards.ShutterState.shutterClosed:
 						ledShutter.Red = true;
 						ledShutter.Green = false;
-						ledShutter.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF); // Solid red
+						ledShutter.Cadence = ASCOM.Controls.CadencePattern.OnSteady; // Solid red
 
 						ledShutter.Enabled = true;
 
@@ -442,7 +442,7 @@ namespace GaldeVel.ASCOMDemoApp
 					case ASCOM.Standards.ShutterState.shutterOpen:
 						ledShutter.Red = false;
 						ledShutter.Green = true;
-						ledShutter.Cadence = unchecked((ASCOM.Controls.CadencePattern)0xFFFFFFFFFFFFFFFF); // Solid green
+						ledShutter.Cadence = ASCOM.Controls.CadencePattern.OnSteady; // Solid green
 
 						ledShutter.Enabled = true;
 						break;
@@ -572,7 +572,7 @@ namespace GaldeVel.ASCOMDemoApp
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void buttonInfo_Click(object sender, System.EventArgs e)
 		{
 			// The info form is modeless and keeps its own reference to the driver. Clearing the
 			// local variable does not close it.

@@ -13,8 +13,8 @@ namespace GaldeVel.ASCOMDemoApp
 	{
 		private System.Windows.Forms.ListBox listDescriptiveText;
 		private System.Windows.Forms.ListBox listCapabilities;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label labelDescriptiveText;
+		private System.Windows.Forms.Label labelCapabilities;
 		private System.Windows.Forms.LinkLabel linkGaldeVel;
 		private System.ComponentModel.Container components = null;
 		private ASCOM.Standards.IASCOMDriver theDriver;
@@ -70,8 +70,8 @@ namespace GaldeVel.ASCOMDemoApp
 		{
 			this.listDescriptiveText = new System.Windows.Forms.ListBox();
 			this.listCapabilities = new System.Windows.Forms.ListBox();
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
+			this.labelDescriptiveText = new System.Windows.Forms.Label();
+			this.labelCapabilities = new System.Windows.Forms.Label();
 			this.linkGaldeVel = new System.Windows.Forms.LinkLabel();
 			this.SuspendLayout();
 			// 
@@ -117,29 +117,29 @@ namespace GaldeVel.ASCOMDemoApp
 			this.listCapabilities.Sorted = true;
 			this.listCapabilities.TabIndex = 5;
 			// 
-			// label1
+			// labelDescriptiveText
 			// 
-			this.label1.Font = new System.Drawing.Font("Arial Rounded MT Bold", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label1.ForeColor = System.Drawing.Color.DarkRed;
-			this.label1.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
-			this.label1.Location = new System.Drawing.Point(8, 8);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(200, 24);
-			this.label1.TabIndex = 3;
-			this.label1.Text = "Descriptive text";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.labelDescriptiveText.Font = new System.Drawing.Font("Arial Rounded MT Bold", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.labelDescriptiveText.ForeColor = System.Drawing.Color.DarkRed;
+			this.labelDescriptiveText.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.labelDescriptiveText.Location = new System.Drawing.Point(8, 8);
+			this.labelDescriptiveText.Name = "labelDescriptiveText";
+			this.labelDescriptiveText.Size = new System.Drawing.Size(200, 24);
+			this.labelDescriptiveText.TabIndex = 3;
+			this.labelDescriptiveText.Text = "Descriptive text";
+			this.labelDescriptiveText.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
-			// label2
+			// labelCapabilities
 			// 
-			this.label2.Font = new System.Drawing.Font("Arial Rounded MT Bold", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label2.ForeColor = System.Drawing.Color.DarkRed;
-			this.label2.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
-			this.label2.Location = new System.Drawing.Point(8, 104);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(200, 24);
-			this.label2.TabIndex = 3;
-			this.label2.Text = "Driver Capabilities";
-			this.label2.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.labelCapabilities.Font = new System.Drawing.Font("Arial Rounded MT Bold", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.labelCapabilities.ForeColor = System.Drawing.Color.DarkRed;
+			this.labelCapabilities.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.labelCapabilities.Location = new System.Drawing.Point(8, 104);
+			this.labelCapabilities.Name = "labelCapabilities";
+			this.labelCapabilities.Size = new System.Drawing.Size(200, 24);
+			this.labelCapabilities.TabIndex = 3;
+			this.labelCapabilities.Text = "Driver Capabilities";
+			this.labelCapabilities.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// linkGaldeVel
 			// 
@@ -166,8 +166,8 @@ namespace GaldeVel.ASCOMDemoApp
 			this.Controls.Add(this.linkGaldeVel);
 			this.Controls.Add(this.listDescriptiveText);
 			this.Controls.Add(this.listCapabilities);
-			this.Controls.Add(this.label1);
-			this.Controls.Add(this.label2);
+			this.Controls.Add(this.labelDescriptiveText);
+			this.Controls.Add(this.labelCapabilities);
 			this.Name = "FormDriverInfo";
 			this.Text = "Driver Information for {0}";
 			this.ResumeLayout(false);

@@ -16,8 +16,8 @@ namespace GaldeVel.ASCOMDemoApp
 	public class FormMain : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.MainMenu mainMenu1;
-		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem menuFile;
+		private System.Windows.Forms.MenuItem menuTests;
 		private System.Windows.Forms.MenuItem menuTestsChooseDome;
 		private System.Windows.Forms.MenuItem menuTestsChooseDomePreselect;
 		private System.Windows.Forms.ToolTip tooltip1;
@@ -65,8 +65,8 @@ namespace GaldeVel.ASCOMDemoApp
 		{
 			this.components = new System.ComponentModel.Container();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuFile = new System.Windows.Forms.MenuItem();
+			this.menuTests = new System.Windows.Forms.MenuItem();
 			this.menuTestsChooseDome = new System.Windows.Forms.MenuItem();
 			this.menuTestsChooseDomePreselect = new System.Windows.Forms.MenuItem();
 			this.tooltip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -82,22 +82,22 @@ namespace GaldeVel.ASCOMDemoApp
 			// mainMenu1
 			// 
 			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-            this.menuItem1,
-            this.menuItem2});
+            this.menuFile,
+            this.menuTests});
 			// 
-			// menuItem1
+			// menuFile
 			// 
-			this.menuItem1.Index = 0;
-			this.menuItem1.Text = "File";
+			this.menuFile.Index = 0;
+			this.menuFile.Text = "File";
 			// 
-			// menuItem2
+			// menuTests
 			// 
-			this.menuItem2.Index = 1;
-			this.menuItem2.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.menuTests.Index = 1;
+			this.menuTests.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuTestsChooseDome,
             this.menuTestsChooseDomePreselect,
             this.menuTestNotImplemented});
-			this.menuItem2.Text = "Tests";
+			this.menuTests.Text = "Tests";
 			// 
 			// menuTestsChooseDome
 			// 
