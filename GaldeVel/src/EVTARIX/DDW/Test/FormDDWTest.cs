@@ -397,7 +397,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledShutterClosed
 			// 
-			this.ledShutterClosed.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledShutterClosed.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledShutterClosed.Green = ((bool)(true));
 			this.ledShutterClosed.LabelText = "Closed";
 			this.ledShutterClosed.Location = new System.Drawing.Point(152, 56);
@@ -408,7 +408,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledConnected
 			// 
-			this.ledConnected.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledConnected.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledConnected.Green = ((bool)(true));
 			this.ledConnected.LabelText = "Connected";
 			this.ledConnected.Location = new System.Drawing.Point(16, 24);
@@ -483,7 +483,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledPin3
 			// 
-			this.ledPin3.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledPin3.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledPin3.Green = ((bool)(true));
 			this.ledPin3.LabelText = "3";
 			this.ledPin3.Location = new System.Drawing.Point(16, 16);
@@ -494,7 +494,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledPin2
 			// 
-			this.ledPin2.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledPin2.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledPin2.Green = ((bool)(true));
 			this.ledPin2.LabelText = "2";
 			this.ledPin2.Location = new System.Drawing.Point(82, 16);
@@ -505,7 +505,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledPin1
 			// 
-			this.ledPin1.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledPin1.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledPin1.Green = ((bool)(true));
 			this.ledPin1.LabelText = "1";
 			this.ledPin1.Location = new System.Drawing.Point(148, 16);
@@ -516,7 +516,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledPin0
 			// 
-			this.ledPin0.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledPin0.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledPin0.Green = ((bool)(true));
 			this.ledPin0.LabelText = "0";
 			this.ledPin0.Location = new System.Drawing.Point(214, 16);
@@ -551,7 +551,7 @@ namespace EVTARIX.DDW.Test
 			// 
 			// ledHome
 			// 
-			this.ledHome.Cadence = unchecked((ASCOM.Controls.CadencePattern)(-1L));
+			this.ledHome.Cadence = ASCOM.Controls.CadencePattern.OnSteady;
 			this.ledHome.Green = ((bool)(true));
 			this.ledHome.LabelText = "Home";
 			this.ledHome.Location = new System.Drawing.Point(16, 72);
@@ -615,7 +615,7 @@ namespace EVTARIX.DDW.Test
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Digital DomeWorks Diagnotics";
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.FormTemmaTest_Closing);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.FormDDWTest_Closing);
 			this.Load += new System.EventHandler(this.FormDDWTest_Load);
 			this.groupStatusIndicators.ResumeLayout(false);
 			this.groupUserPins.ResumeLayout(false);
@@ -790,7 +790,7 @@ namespace EVTARIX.DDW.Test
 		/// <summary>
 		/// Disposes the dome when the window closes, whether or not it was connected.
 		/// </summary>
-		private void FormTemmaTest_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void FormDDWTest_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if (m_Dome != null)
 				m_Dome.Dispose();
