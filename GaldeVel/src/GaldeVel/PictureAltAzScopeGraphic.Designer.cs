@@ -175,12 +175,11 @@ namespace GaldeVel
                     float HalfTubeHeight = TubeHeight/2;
                     this.rectangleTube.Scaling = new Scaling(1.0f, CosinusAlpha);
 
-                    float Hauteur2 = (float)Math.Sin(FAlpha);
-                    this.groupFrontCell.Scaling = new Scaling(1.0f, Hauteur2);
+                    float SinusAlpha = (float)Math.Sin(FAlpha);
+                    this.groupFrontCell.Scaling = new Scaling(1.0f, SinusAlpha);
                     this.groupFrontCell.TranslationY = -(HalfTubeHeight * CosinusAlpha);
 
-                    float Hauteur = Hauteur2;
-                    this.pieRearCell.Scaling = new Scaling(1.0f, Hauteur);
+                    this.pieRearCell.Scaling = new Scaling(1.0f, SinusAlpha);
                     this.pieRearCell.TranslationY = (HalfTubeHeight * CosinusAlpha);
 
                 }
