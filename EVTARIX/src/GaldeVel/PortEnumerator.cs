@@ -46,7 +46,6 @@ namespace GaldeVel
 		private ArrayList EnumeratePorts()
 		{
 			ArrayList PortList = new ArrayList(127);
-			int PortCount = 0;
 			// We check 127 serial ports for validity, and return a list
 			for (int i=1;i<=127;i++)
 			{
@@ -57,9 +56,7 @@ namespace GaldeVel
 					m_PortSettings.port = string.Format(m_strPortDeviceTemplate,i);
 					base.Open();
 					base.Close();
-					string EachPort = string.Format(m_strPortDeviceTemplate,i);
-					PortList.Add(EachPort);
-					PortCount++;
+					PortList.Add(string.Format(m_strPortDeviceTemplate,i));
 				}
 				catch {}
 			}

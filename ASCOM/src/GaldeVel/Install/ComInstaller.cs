@@ -22,7 +22,6 @@ namespace GaldeVel.Install
             base.Install(stateSaver);
 
             Assembly thisExe = this.GetType().Assembly;
-            string file = thisExe.Location;
 
             RegistrationServices regServices = new RegistrationServices();
             // SetCodeBase records the assembly path in the registry, so COM clients can load it
