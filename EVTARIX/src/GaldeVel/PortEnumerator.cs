@@ -56,7 +56,7 @@ namespace GaldeVel
 					m_PortSettings.port = string.Format(m_strPortDeviceTemplate,i);
 					base.Open();
 					base.Close();
-					PortList.Add(string.Format(m_strPortDeviceTemplate,i));
+					PortList.Add(m_PortSettings.port);
 				}
 				catch {}
 			}
